@@ -1,0 +1,8 @@
+namespace DeepL.Models.Account
+{
+  public interface IUser
+  {
+    bool IsLoggedIn { get; }
+    bool IsActive { get; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.Models.DocumentTranslation
+{
+  public interface ISupportedFileExtensions
+  {
+    bool IsFileSupported(string file, bool isLoggedIn);
+  }
+}

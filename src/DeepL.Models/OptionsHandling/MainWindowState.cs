@@ -1,0 +1,9 @@
+namespace DeepL.Models.OptionsHandling
+{
+  public enum MainWindowState
+  {
+    Normal,
+    Minimized,
+    Maximized
+  }
+}

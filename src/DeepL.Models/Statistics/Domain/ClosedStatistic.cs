@@ -1,0 +1,6 @@
+namespace DeepL.Models.Statistics.Domain
+{
+  public class ClosedStatistic
+  {
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.Models.Statistics.Domain
+{
+  public enum OpenMode
+  {
+    Documents
+  }
+}

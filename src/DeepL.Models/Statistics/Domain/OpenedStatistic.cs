@@ -1,0 +1,7 @@
+namespace DeepL.Models.Statistics.Domain
+{
+  public class OpenedStatistic
+  {
+    public OpenMode Mode { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+namespace DeepL.Models.Statistics.Domain
+{
+  public enum ViewOpenedKind
+  {
+    Text,
+    Documents,
+    SavedTranslations
+  }
+}

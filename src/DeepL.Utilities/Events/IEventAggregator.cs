@@ -1,0 +1,9 @@
+using System;
+
+namespace DeepL.Utilities.Events
+{
+  public interface IEventAggregator : IEventPublisher
+  {
+    IObservable<T> Observe<T>();
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.Utilities.Logging
+{
+  public interface ILogger
+  {
+    void Error(string messageTemplate, params object[] propertyValues);
+  }
+}

@@ -1,0 +1,9 @@
+using System.Reactive.Concurrency;
+
+namespace DeepL.Utilities.Scheduling
+{
+  public interface IHaveMainScheduler
+  {
+    IScheduler MainScheduler { get; }
+  }
+}

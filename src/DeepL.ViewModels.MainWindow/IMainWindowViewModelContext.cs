@@ -1,0 +1,6 @@
+namespace DeepL.ViewModels.MainWindow
+{
+  public interface IMainWindowViewModelContext
+  {
+  }
+}

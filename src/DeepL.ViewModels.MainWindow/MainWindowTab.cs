@@ -1,0 +1,9 @@
+namespace DeepL.ViewModels.MainWindow
+{
+  public enum MainWindowTab
+  {
+    Translator,
+    DocumentTranslator,
+    SavedTranslations
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.Account.Display
+{
+  public interface IDisplayInactiveSubscriptionView
+  {
+    void Show();
+  }
+}

@@ -1,0 +1,9 @@
+namespace DeepL.ViewModels.Experiments
+{
+  public interface IDna3000
+  {
+    double DefaultWidth { get; }
+    double DefaultHeight { get; }
+    bool ShowSmallerDefaultWindowSize { get; }
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace DeepL.ViewModels.Helper
+{
+  public interface IDisplayProgressView
+  {
+    IProgressView Show(string message, Action cancel);
+  }
+}

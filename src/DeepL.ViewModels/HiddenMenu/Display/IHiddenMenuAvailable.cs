@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.HiddenMenu.Display
+{
+  public interface IHiddenMenuAvailable
+  {
+    bool IsHiddenMenuAvailable { get; }
+  }
+}

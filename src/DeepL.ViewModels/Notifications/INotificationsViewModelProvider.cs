@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.Notifications
+{
+  public interface INotificationsViewModelProvider
+  {
+    INotificationsViewModel NotificationsViewModel { get; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.Onboarding.Display
+{
+  public interface IDisplayOnboardingQuicky
+  {
+    void Display();
+  }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace DeepL.ViewModels.SavedTranslations.Display
+{
+  public interface IObserveDisplaySavedTranslations
+  {
+    IObservable<SavedTranslationsDisplayMode> ObserveDisplaySavedTranslationRequests { get; }
+  }
+}

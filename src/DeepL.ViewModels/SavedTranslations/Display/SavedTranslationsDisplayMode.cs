@@ -1,0 +1,8 @@
+namespace DeepL.ViewModels.SavedTranslations.Display
+{
+  public enum SavedTranslationsDisplayMode
+  {
+    Show,
+    Hide
+  }
+}

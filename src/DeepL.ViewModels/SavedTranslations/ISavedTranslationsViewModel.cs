@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.SavedTranslations
+{
+  public interface ISavedTranslationsViewModel
+  {
+    void SendOpenStatistic();
+  }
+}

@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.Settings
+{
+  public interface ICustomSettings : ISettings
+  {
+    string Color { get; }
+  }
+}

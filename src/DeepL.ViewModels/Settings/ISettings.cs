@@ -1,0 +1,7 @@
+namespace DeepL.ViewModels.Settings
+{
+  public interface ISettings
+  {
+    string Server { get; }
+  }
+}
