@@ -15,7 +15,7 @@ namespace DeepL.ViewModels.MainWindow
     private readonly IEventPublisher eventPublisher;
     private readonly IDna3000 dna3000;
 
-    public static double ShrinkModeThreashold => 890;
+    public static double ShrinkModeThreshold => 890;
 
     private double width;
     public double Width
@@ -104,7 +104,7 @@ namespace DeepL.ViewModels.MainWindow
 
     private void UpdateShrinkModes()
     {
-      IsShrinkMode = Width < ShrinkModeThreashold;
+      IsShrinkMode = Width < ShrinkModeThreshold;
       IsShrinkMoreMode = Width < ShrinkMoreModeThreshold;
     }
 
