@@ -116,7 +116,7 @@ namespace DeepL.ViewModels.MainWindow
         WindowState == WindowStateViewModel.Maximized ? MainWindowState.Maximized :
         MainWindowState.Normal;
 
-      windowConfigurationHandling.SetPosition(newWindowState, Left, Top, Width, height);
+      windowConfigurationHandling.SetPosition(newWindowState, Left, Top, Width, Height);
     }
 
     private void LoadLastWindowPosition()
