@@ -135,8 +135,7 @@ namespace DeepL.ViewModels.MainWindow
 
     private bool IsMainWindowPositionValid()
     {
-      static bool IsFinite(double x) => double.NegativeInfinity < x && x < double.PositiveInfinity;
-      return IsFinite(Top) && IsFinite(Left) && IsFinite(Height) && IsFinite(Width);
+      return double.IsFinite(Top) && double.IsFinite(Left) && double.IsFinite(Height) && double.IsFinite(Width);
     }
 
     public void PublishCurrentSelectedTabAsStatistic()
